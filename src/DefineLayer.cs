@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class DefineLayer : MonoBehaviour {
+
+	public Camera RenderCam;
+	public SpriteRenderer DogeBG;
+}

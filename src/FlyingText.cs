@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class FlyingText : MonoBehaviour {
+
+	public TextMesh text;
+
+	public void FlyingTextAnimationEnded(){
+
+
+		Destroy (gameObject);
+	}
+}
