@@ -21,7 +21,7 @@ public class DogeHeroHitBox : MonoBehaviour, IDragHandler, IBeginDragHandler, IE
 	
 	public void OnBeginDrag (PointerEventData eventData){
 		
-		if (ActionGameUI.currentState == ActionGameUI.ActionGameState.Victory ||
+		if (ActionGameUI.currentState == ActionGameUI.ActionGameState.Virgin ||
 			ActionGameUI.currentState == ActionGameUI.ActionGameState.Playing) {
 
 			Vector3 tempPositionHeld = transform.position;
