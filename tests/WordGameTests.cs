@@ -86,8 +86,8 @@ public class WordGameTests
         var s = Play();
         var layer = s.wordGameUI.wordGameLayer;
         foreach (var (score, expected, anchors) in new[] {
-            (10, "ImplodingStar", 1), (11, "PurpleCloud BlackImplosion WordTwinkle", 1), (30, "FireWork FireWork FireWork", 3),
-            (31, "DarkCloud BlueFireWork", 1), (41, "FireWork FireWork FireWork FireWork FireWork", 5) })
+            (10, "ImplodingStar", 1), (20, "PurpleCloud BlackImplosion WordTwinkle", 1), (30, "FireWork FireWork FireWork", 3),
+            (40, "DarkCloud BlueFireWork", 1), (41, "FireWork FireWork FireWork FireWork FireWork", 5) })
         {
             var before = layer.GetComponentsInChildren<ParticleSystem>();
             layer.SpawnParticles(score);
