@@ -107,6 +107,7 @@ namespace UnityEngine
         /// <summary>An int from min up to, but not including, max.</summary>
         public static int Range(int min, int max) => max <= min ? min : generator.Next(min, max);
 
-        public static float Range(float min, float max) => min + (float)generator.NextDouble() * (max - min);
+        /// <summary>A float from min to max, both included.</summary>
+        public static float Range(float min, float max) => min + (max - min) * generator.Next(0x1000001) / 0x1000000;
     }
 }
