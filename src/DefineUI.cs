@@ -102,7 +102,7 @@ public class DefineUI : MonoBehaviour {
 			} else {
 				finalDefs.Add ("so amaze");
 			}
-		} else {
+		} else if (finalDefs.Count == 5) {
 			if (UnityEngine.Random.Range (0, 10) == 9) {
 				finalDefs.RemoveAt(4);
 				finalDefs.Add ("wow");
@@ -117,6 +117,10 @@ public class DefineUI : MonoBehaviour {
 			DefTexts [i].text = finalDefs [i];
 			DefTexts [i].GetComponent<Animator> ().Play (0);
 
+		}
+
+		for (int i = finalDefs.Count; i < DefTexts.Length; i++) {
+			DefTexts [i].enabled = false;
 		}
 
 	}

@@ -77,6 +77,7 @@ public class WordGameUI : MonoBehaviour
     public void ResetEverything()
     {
         currentState = WordGameState.Virgin;
+        currentScore = 0;
         dogeTimer.isRunning = false;
     }
 

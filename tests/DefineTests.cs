@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Doge;
 using Xunit;
@@ -23,6 +24,21 @@ public class DefineTests
         s.Do("tap Define", "type cat dog", "tap OK");
         Assert.Equal("cat dog", s.defineUI.TitleText.text);
         Assert.All(s.Defs(), d => Assert.True(IsDogeDefinitionOf(d, "cat", "dog"), d));
+
+        // A word with two definitions shows just those two, whatever the 1-in-10 "wow" roll gives.
+        Utils.WordDictionary()["pup"] = new List<string> { "smol", "floof" };
+        try
+        {
+            for (int i = 0; i < 30; i++)
+            {
+                s.Do("tap Define", "type pup", "tap OK");
+                Assert.Equal(new[] { "floof", "smol" }, s.Defs().Select(d => d.Substring(d.IndexOf(' ') + 1)).OrderBy(d => d));
+            }
+        }
+        finally
+        {
+            Utils.WordDictionary().Remove("pup");
+        }
     }
 
     [Fact]

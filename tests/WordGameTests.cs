@@ -78,6 +78,8 @@ public class WordGameTests
         s.Do("tap WordGame", "tap Play");
         Assert.True(ui.dogeTimer.isRunning);
         Assert.Equal("10", ui.dogeTimer.timerText.text);
+        s.Do("tap Cheat", "tap Menu", "tap Back", "tap WordGame", "tap Play");
+        Assert.Equal("Score: 0", ui.ScoreText.text);
     }
 
     [Fact]
