@@ -7,7 +7,7 @@ public class DogeEnemy : MonoBehaviour
 
     private void Start()
     {
-        this.tranny = base.transform;
+        tranny = transform;
     }
 
     private void Update()
@@ -15,12 +15,12 @@ public class DogeEnemy : MonoBehaviour
         // Outside Playing it neither moves nor despawns.
         if (ActionGameUI.currentState == ActionGameUI.ActionGameState.Playing)
         {
-            this.tranny.localPosition = new Vector3(this.tranny.localPosition.x, this.tranny.localPosition.y + (this.speed * Time.deltaTime), this.tranny.localPosition.z);
+            tranny.localPosition = new Vector3(tranny.localPosition.x, tranny.localPosition.y + speed * Time.deltaTime, tranny.localPosition.z);
             // Checks world height though movement is local, so a moved parent shifts the despawn
             // point.
-            if (this.tranny.position.y > 6f)
+            if (tranny.position.y > 6f)
             {
-                Object.Destroy(base.gameObject);
+                Destroy(gameObject);
             }
         }
     }
