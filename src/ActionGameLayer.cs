@@ -89,7 +89,6 @@ public class ActionGameLayer : MonoBehaviour
 
         // set scales so that doge becomes 1/7th of screen width
         float currentScaledDogeMin = dogeHeroHb.dogeHero.gameObject.GetComponent<SpriteRenderer>().bounds.size.x;
-        float currentScaledDogeHbSize = dogeHeroHb.gameObject.GetComponent<SpriteRenderer>().bounds.size.x;
         // Screen widths per current hero sprite width; dividing by 7 scales the hit box so the
         // hero spans about a seventh of the screen.
         float unitScale = screenBounds.size.x / currentScaledDogeMin;
@@ -344,7 +343,7 @@ public class ActionGameLayer : MonoBehaviour
                 if (i == 0)
                 {
                     ParticleSystem.EmissionModule em = twinkleSystems[i].emission;
-                    em.rateOverTime = (float)currentLevel;
+                    em.rateOverTime = currentLevel;
                     twinkleSystems[i].Play();
                 }
                 else
@@ -361,7 +360,7 @@ public class ActionGameLayer : MonoBehaviour
                 if (i == 1)
                 {
                     ParticleSystem.EmissionModule em = twinkleSystems[i].emission;
-                    em.rateOverTime = (float)(10 + (currentLevel - 25) * 2);
+                    em.rateOverTime = 10 + (currentLevel - 25) * 2;
                     twinkleSystems[i].Play();
                 }
                 else
@@ -378,7 +377,7 @@ public class ActionGameLayer : MonoBehaviour
                 if (i == 2)
                 {
                     ParticleSystem.EmissionModule em = twinkleSystems[i].emission;
-                    em.rateOverTime = (float)(5 + (currentLevel - 50) * 2);
+                    em.rateOverTime = 5 + (currentLevel - 50) * 2;
                     twinkleSystems[i].Play();
                 }
                 else
@@ -394,7 +393,7 @@ public class ActionGameLayer : MonoBehaviour
                 if (i == 3)
                 {
                     ParticleSystem.EmissionModule em = twinkleSystems[i].emission;
-                    em.rateOverTime = (float)(5 + (currentLevel - 75) * 2);
+                    em.rateOverTime = 5 + (currentLevel - 75) * 2;
                     twinkleSystems[i].Play();
                 }
                 else
@@ -568,7 +567,7 @@ public class ActionGameLayer : MonoBehaviour
         if (explicitX.HasValue)
         {
             // An explicit x overrides both the random x and the gap.
-            portalX = explicitX ?? 0.0f;
+            portalX = explicitX.Value;
         }
 
         spawnPortalGo.position = new Vector3(portalX, screenBounds.y, spawnPortalGo.position.z);

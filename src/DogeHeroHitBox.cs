@@ -24,8 +24,6 @@ public class DogeHeroHitBox : MonoBehaviour, IDragHandler, IBeginDragHandler, IE
 		if (ActionGameUI.currentState == ActionGameUI.ActionGameState.Virgin ||
 			ActionGameUI.currentState == ActionGameUI.ActionGameState.Playing) {
 
-			Vector3 tempPositionHeld = transform.position;
-
 			offsetToSprite = tranny.position - mainCamera.ScreenToWorldPoint (new Vector3 (Input.mousePosition.x, Input.mousePosition.y, 0));
 
 			sr.color = Color.clear;

@@ -122,11 +122,6 @@ public class WordGameUI : MonoBehaviour
         wordsToShuffle = Utils.ShuffleList(wordsToShuffle);
 
         winningIdx = UnityEngine.Random.Range(0, wordsToShuffle.Count);
-        var defs = "";
-        foreach (var def in Utils.defsForWord(wordsToShuffle[winningIdx])) {
-            defs = defs + " " + def;
-        }
-
         var definitions = Utils.defsForWord(wordsToShuffle[winningIdx]);
         definitions = Utils.ShuffleList(definitions);
         // DefTexts has five slots, so each winning word needs at least five definitions after
