@@ -276,7 +276,7 @@ public class ActionGameLayer : MonoBehaviour
             }
         }
         DestroyAllObjects();
-        dogeHeroHb.tranny.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
+        dogeHeroHb.tranny.localPosition = Vector3.zero;
         // Fixed scale for the victory animation; ResetGame restores desiredDogeHbScale afterwards.
         dogeHeroHb.tranny.localScale = new Vector3(.989f, 2.3761f, .4f);
         earf.PlayVictoryAnimation();
@@ -305,7 +305,7 @@ public class ActionGameLayer : MonoBehaviour
 
     public void ResetGame()
     {
-        dogeHeroHb.tranny.localPosition = new Vector3(0.0f, 0.0f, 0.0f); // position back to origin (center of screen)
+        dogeHeroHb.tranny.localPosition = Vector3.zero; // position back to origin (center of screen)
         dogeHeroHb.dogeHero.transform.localScale = dogeRevertLocalScale;
         dogeHeroHb.dogeHero.sr.color = Color.white;
         // Three hearts per run; this must match the hearts added just below.

@@ -27,7 +27,7 @@ public class ActionGameUI : MonoBehaviour
     public void OnDisable()
     {
         levelText.GetComponent<Animator>().StopPlayback();
-        levelText.transform.localScale = new Vector3(1f, 1f, 1f);
+        levelText.transform.localScale = Vector3.one;
         // Redraws the hearts from the stored health so they match when the UI is shown again.
         heartContainer.SetHeartCount(actionGameLayer.dogeHeroHb.dogeHero.currentHealth);
     }

@@ -3,7 +3,7 @@ using UnityEngine;
 public class UIHeart : MonoBehaviour {
 
 	public void OnDisable(){
-		transform.localScale = new Vector3 (1, 1, 1);
+		transform.localScale = Vector3.one;
 		GetComponent<UnityEngine.UI.Image> ().color = Color.white;
 
 	}

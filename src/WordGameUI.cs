@@ -66,7 +66,7 @@ public class WordGameUI : MonoBehaviour
         currentState = WordGameState.Loser;
         currentScore = 0;
         StartLoserTimer();
-        dogeBG.color = new Color(1f, 0f, 0f);
+        dogeBG.color = Color.red;
     }
 
     public void PauseGame()
@@ -83,7 +83,7 @@ public class WordGameUI : MonoBehaviour
 
     public void ResumeGame()
     {
-        dogeBG.color = new Color(1f, 1f, 1f);
+        dogeBG.color = Color.white;
         Time.timeScale = 1f;
         ScoreText.text = "Score: " + currentScore.ToString();
         // Resuming mid-round keeps the current words and timer; only a fresh or finished round
@@ -187,14 +187,14 @@ public class WordGameUI : MonoBehaviour
                 // resets the score to zero.
                 RecordHighScore();
                 ScoreText.text = "Score: " + currentScore.ToString();
-                dogeBG.color = new Color(0f, 1f, 0f);
+                dogeBG.color = Color.green;
                 SpawnParticles();
                 StartWinnerTimer();
             } else {
                 currentState = WordGameState.Loser;
                 currentScore = 0;
                 StartLoserTimer();
-                dogeBG.color = new Color(1f, 0f, 0f);
+                dogeBG.color = Color.red;
             }
         }
     }
