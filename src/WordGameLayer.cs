@@ -123,20 +123,20 @@ public class WordGameLayer : MonoBehaviour {
             darkCloudMain.startSizeMultiplier = 2.93f + 0.07f * (score - 30);
             darkCloudParticleSys.Play();
 
-            var implosionPrefab = Resources.Load<GameObject>("Prefabs/Particles/BlueFireWork");
-            var implosionGO = GameObject.Instantiate(implosionPrefab);
-            implosionGO.transform.SetParent(this.particleAnchor.transform, false);
+            var blueFireWorkPrefab = Resources.Load<GameObject>("Prefabs/Particles/BlueFireWork");
+            var blueFireWorkGO = GameObject.Instantiate(blueFireWorkPrefab);
+            blueFireWorkGO.transform.SetParent(this.particleAnchor.transform, false);
 
-            var implosionParticleSys = implosionGO.GetComponent<ParticleSystem>();
-            var implosionEmission = implosionParticleSys.emission;
-            var implosionMain = implosionParticleSys.main;
+            var blueFireWorkParticleSys = blueFireWorkGO.GetComponent<ParticleSystem>();
+            var blueFireWorkEmission = blueFireWorkParticleSys.emission;
+            var blueFireWorkMain = blueFireWorkParticleSys.main;
 
             // Integer arithmetic: a score of 35 gives 300, then converted to float on assignment.
-            implosionEmission.rateOverTimeMultiplier = 200 + 20 * (score - 30);
-            implosionMain.duration = 0.5f + 0.1f * (score - 30);
-            implosionMain.startSizeMultiplier = 0.5f + 0.03f * (score - 30);
+            blueFireWorkEmission.rateOverTimeMultiplier = 200 + 20 * (score - 30);
+            blueFireWorkMain.duration = 0.5f + 0.1f * (score - 30);
+            blueFireWorkMain.startSizeMultiplier = 0.5f + 0.03f * (score - 30);
 
-            implosionParticleSys.Play();
+            blueFireWorkParticleSys.Play();
         } else {
             longFireWorkLocations = Doge.Utils.ShuffleList(longFireWorkLocations);
             // The clamp caps growth at a score of 55: any score above 55 gives workScore 15, that
